@@ -354,7 +354,7 @@ namespace GenericHid
 			double dPrsBCP = 0.0;
 
 			// A tick already queued when the timer stopped can still arrive, so it is ignored.
-			if (!(this.tmrContinuousDataCollect.Enabled))
+			if (!(tmrContinuousDataCollect.Enabled))
 				return;                                             // Check for null calls.
 
 			try
