@@ -600,7 +600,6 @@ namespace GenericHid
             this.rbnPpsi.Location = new System.Drawing.Point(10, 18);
             this.rbnPpsi.Size = new System.Drawing.Size(90, 22);
             this.rbnPpsi.Text = "PSI";
-            this.rbnPpsi.Checked = true;
             this.rbnPpsi.CheckedChanged += new System.EventHandler(this.rbnPUnitsChanged);
             // 
             // rbnPBar

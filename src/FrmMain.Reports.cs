@@ -37,7 +37,7 @@ namespace GenericHid
             public double Vs;
         }
 
-        /// <summary>Board state reported in byte 1 of every input report. 0 is a cleared report.</summary>
+        /// <summary>Board state reported in byte 1 of every input report.</summary>
         public enum teCmdState : byte
         {
             esPwrOff = 1, esIdle, esNOM_READING, esRD_DONE, esWR_DONE, esERROR, esVS_FAULT
@@ -91,9 +91,14 @@ namespace GenericHid
         {
             public byte[] RawBuf = new byte[65];
 
+            /// <summary>
+            /// Clears the report's data. The state byte keeps the board's last reported state
+            /// until the next report replaces it, so the polling loops see it.
+            /// </summary>
             public void Clear()
             {
-                Array.Clear(RawBuf, 0, RawBuf.Length);
+                RawBuf[0] = 0;
+                Array.Clear(RawBuf, 2, RawBuf.Length - 2);
             }
 
             public teCmdState evalState { get { return (teCmdState)RawBuf[1]; } }

@@ -41,7 +41,10 @@ namespace HIDEval.Tests
         public T Get<T>(string field, object owner = null)
         {
             owner = owner ?? Main;
-            return (T)owner.GetType().GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).GetValue(owner);
+            Type type = owner.GetType();
+            while (type.GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic) == null)
+                type = type.BaseType;
+            return (T)type.GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).GetValue(owner);
         }
 
         public string Text(string control)
