@@ -76,6 +76,8 @@ namespace HIDEval.Tests
                 Assert.True(ui.WaitFor(() => shows(inH2O)), ui.Text("lblP"));
                 Assert.Equal("inH2O", ui.Text("lblPunits"));
                 Assert.Equal("25.00", ui.Text("lblT"));
+                ui.Get<RadioButton>("rbnTcounts").Checked = true;
+                Assert.True(ui.WaitFor(() => ui.Text("lblT") == "28399"), ui.Text("lblT"));
 
                 ui.Get<RadioButton>("rbnPpsi").Checked = true;
                 Assert.True(ui.WaitFor(() => shows(inH2O * 0.03612728)), ui.Text("lblP"));
@@ -86,6 +88,32 @@ namespace HIDEval.Tests
 
                 ui.Click("btnStartStopReading");
                 Assert.True(ui.WaitFor(() => ui.Text("btnStartStopReading") == "Start Reading"));
+                Assert.Empty(ui.Boxes);
+            }
+        }
+
+        [Fact]
+        public void IntervalAndModeRulesAndSyncReading()
+        {
+            using (Ui ui = new Ui())
+            {
+                EvalBoard.Pressure = 0.5;
+                ui.Part("DLV", "I2C", "DLV 15 PSI G");
+                ui.PowerOn();
+                NumericUpDown ms = ui.Get<NumericUpDown>("nudIntvMsec");
+                ms.Value = 0;
+                Assert.Equal(1, ms.Value);
+                ui.Get<NumericUpDown>("nudIntvSec").Value = 1;
+                ms.Value = 0;
+                Assert.Equal(0, ms.Value);
+
+                ui.Get<RadioButton>("rbnSync").Checked = true;
+                Assert.False(ui.Get<NumericUpDown>("nudIntvSec").Enabled);
+                ui.Click("btnStartStopReading");
+                // 50 % of 14-bit full scale is 8192 counts; the row maps 1638..14745 to 0..15 PSI.
+                Assert.True(ui.WaitFor(() => ui.Text("lblP") == ((8192 - 1638) / 13107.0 * 15).ToString("#0.000000")), ui.Text("lblP"));
+                Assert.Equal("25.04", ui.Text("lblT"));
+                ui.Click("btnStartStopReading");
                 Assert.Empty(ui.Boxes);
             }
         }

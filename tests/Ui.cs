@@ -133,17 +133,24 @@ namespace HIDEval.Tests
                 }
                 else if (onDialog != null && form != Main && form.Modal && form.Visible)
                 {
+                    // A timer of its own, so that this one goes on answering message boxes.
                     Action<Form> action = onDialog;
                     onDialog = null;
-                    try
+                    System.Windows.Forms.Timer once = new System.Windows.Forms.Timer { Interval = 10 };
+                    once.Tick += (s, a) =>
                     {
-                        action(form);
-                    }
-                    catch (Exception ex)
-                    {
-                        dialogFailure = ex;
-                    }
-                    form.Close();
+                        once.Dispose();
+                        try
+                        {
+                            action(form);
+                        }
+                        catch (Exception ex)
+                        {
+                            dialogFailure = ex;
+                        }
+                        form.Close();
+                    };
+                    once.Start();
                 }
             }
         }

@@ -299,7 +299,7 @@ namespace MouseApplication1.SetInterfacesDemo
             Put16(r, at + 4, t);
         }
 
-        public static int Counts(int fullScale, double f)
+        static int Counts(int fullScale, double f)
         {
             return (int)Math.Round(fullScale * (0.1 + 0.8 * f));
         }
