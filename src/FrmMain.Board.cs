@@ -81,7 +81,6 @@ namespace GenericHid
             if (gInReport.EVMver != USB_EVM_VER)
                 MessageBox.Show("Evaluation board firmware version " + gsEVMver + "; this program expects version "
                     + USB_EVM_VER + ".", "Firmware Version:", MessageBoxButtons.OK, MessageBoxIcon.Warning);
-            MyHid.FlushQueue(hidHandle);
 
             UIToConnected();
             return true;
@@ -166,8 +165,7 @@ namespace GenericHid
 
         private void ReadTimeout(object sender, EventArgs e)
         {
-            lstResults.Items.Add("The attempt to read a report timed out.");
-            ScrollToBottomOfListBox();
+            AccessForm("AddItemToListBox", "The attempt to read a report timed out.");
         }
 
         private void ScrollToBottomOfListBox()

@@ -57,7 +57,7 @@ namespace MouseApplication1.SetInterfacesDemo
         {
             lock (sync)
             {
-                if (UnplugFile != null && File.Exists(UnplugFile))
+                if (Unplugged())
                 {
                     Disconnect();
                     return false;
@@ -66,12 +66,17 @@ namespace MouseApplication1.SetInterfacesDemo
             }
         }
 
+        static bool Unplugged()
+        {
+            return UnplugFile != null && File.Exists(UnplugFile);
+        }
+
         /// <summary>Opens a new connection and returns the FIFO its input reports go to.</summary>
         public static string Connect(string devicePath)
         {
             lock (sync)
             {
-                if (devicePath != DevicePath || (UnplugFile != null && File.Exists(UnplugFile)))
+                if (devicePath != DevicePath || Unplugged())
                     return null;
                 Disconnect();
                 fifo = Path.Combine(Path.GetTempPath(), "hideval-" + System.Diagnostics.Process.GetCurrentProcess().Id + "-" + (++connections) + ".fifo");
@@ -87,7 +92,7 @@ namespace MouseApplication1.SetInterfacesDemo
         {
             lock (sync)
             {
-                if (fd < 0 || (UnplugFile != null && File.Exists(UnplugFile)))
+                if (fd < 0 || Unplugged())
                 {
                     Disconnect();
                     return false;
