@@ -83,6 +83,7 @@ namespace GenericHid
                     + USB_EVM_VER + ".", "Firmware Version:", MessageBoxButtons.OK, MessageBoxIcon.Warning);
 
             UIToConnected();
+            btnOnOff.Enabled = true;
             return true;
         }
 
@@ -131,6 +132,8 @@ namespace GenericHid
         {
             btnOnOff.Enabled = false;
             OnOffBtn_Processing();
+            if (bAppState == teAppState.esVSFault)
+                OnOffBtn_Processing();
         }
 
         /// <summary>

@@ -38,6 +38,8 @@ namespace HIDEval.Tests
 
                     File.Delete(unplugged);
                     Assert.True(ui.WaitFor(() => ui.Text("lblConn") == "Connected"));
+                    ui.Part("DLH", "I2C", "DLH 5 inH2O G");
+                    ui.PowerOn();
                     Assert.Empty(ui.Boxes);
                 }
             }

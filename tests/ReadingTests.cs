@@ -44,6 +44,8 @@ namespace HIDEval.Tests
                 EvalBoard.FittedAdapter = 0;
                 EvalBoard.Sensor = "none";
                 ui.Click("btnOnOff");
+                EvalBoard.Sensor = "vsfault";
+                ui.Click("btnOnOff");
                 Assert.Equal(new[] {
                     "Sensor Init Error:: Incorrect adapter installed:\nFound DIG-02, DIG-03 I2C required.",
                     "Sensor Init Error:: Incorrect adapter installed:\nFound Analog adapter; adapterDIG-03 I2C required.",
