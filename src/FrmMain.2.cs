@@ -462,7 +462,7 @@ namespace GenericHid
         {
             if (bAppState == teAppState.esDUTOn)
             {
-                if ((GetASIC() == "3224") || (GetASIC() == "3018") || (GetASIC() == "3240") || (GetASIC() == "31014"))
+                if ((GetASIC() == "3224") || (GetASIC() == "3018") || (GetASIC() == "3240D") || (GetASIC() == "31014"))
                 {
                     lblBrdPart.Visible = true;
                     lblLot.Visible = true;
@@ -888,7 +888,7 @@ namespace GenericHid
                 nudIntvSec.Enabled = true;
                 nudIntvMsec.Enabled = true;
 
-                if ((GetASIC() == "3224") || (GetASIC() == "3018") || (GetASIC() == "3240"))
+                if ((GetASIC() == "3224") || (GetASIC() == "3018") || (GetASIC() == "3240D"))
                     gbxOversampling.Enabled = true;
                         
                 lblReadStatus.Visible = false;
@@ -1025,7 +1025,7 @@ namespace GenericHid
 
             // For 3224, the block below runs after this one and rewrites the board, lot and
             // address labels.
-            if ((GetASIC() == "3224") || (GetASIC() == "3018") || (GetASIC() == "3240"))
+            if ((GetASIC() == "3224") || (GetASIC() == "3018") || (GetASIC() == "3240D"))
             {
                 gbxConversion.Enabled = true;
                 gbxI2Ccfg.Enabled = true;

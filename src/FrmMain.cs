@@ -797,7 +797,7 @@ namespace GenericHid
 				gbxOversampling.Hide();
 				// Oversampling is offered only for these three ASICs, and Single is selected each
 				// time the group is shown.
-				if (("3018" == GetASIC()) || ("3224" == GetASIC()) || ("3240" == GetASIC()))
+				if (("3018" == GetASIC()) || ("3224" == GetASIC()) || ("3240D" == GetASIC()))
 				{
 					rbnSingle.Checked = true;
 					gbxOversampling.Show();

@@ -28,6 +28,16 @@ namespace HIDEval.Tests
                     Assert.Equal("Turn On", ui.Text("btnOnOff"));
                     ui.PowerOn();
                     Assert.Equal("Device has I2C adddress: 40", ui.Text("lblI2Cadr"));
+
+                    ui.Click("btnOnOff");
+                    ui.Part("AABP", "I2C", "AABP 60 KPa G");
+                    ui.PowerOn();
+                    Assert.True(ui.Get<Button>("btnChangeAdr").Enabled);
+                    ui.Get<NumericUpDown>("nudAddress").Value = 42;
+                    ui.Click("btnChangeAdr");
+                    Assert.Equal("Change Complete:: Address Change succeeded.\n Power has been turned off.", ui.Boxes[4]);
+                    ui.PowerOn();
+                    Assert.Equal("Device has I2C adddress: 42", ui.Text("lblI2Cadr"));
                 }
                 finally
                 {
