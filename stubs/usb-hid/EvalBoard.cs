@@ -299,8 +299,7 @@ namespace MouseApplication1.SetInterfacesDemo
             int p = Counts(16777215, f);
             r[at] = 64;                                 // status: powered, no fault
             r[at + 1] = (byte)(p >> 16);
-            r[at + 2] = (byte)(p >> 8);
-            r[at + 3] = (byte)p;
+            Put16(r, at + 2, p);
             Put16(r, at + 4, t);
         }
 
