@@ -397,7 +397,8 @@ namespace GenericHid
 
         /// <summary>
         /// Rewrites both count boxes so they keep the same point when switching between counts and
-        /// percent of FSCounts. Example: FSCounts 16383 and 14745 counts give "90.00".
+        /// percent of FSCounts. Example: FSCounts 16383 and 14745 counts give "90.00". If either box
+        /// is not a number, both are left as they are.
         /// </summary>
         private void rbnDevpct_CheckedChanged(object sender, EventArgs e)
         {
@@ -407,8 +408,9 @@ namespace GenericHid
                 lblScaleDevMinUnits.Text = sDevPctFS;
 
                 double tmpFSC = Convert.ToDouble(DeviceRec["FSCounts"].ToString());
-                double tmpMax = Convert.ToDouble(tbxMaxcounts.Text.ToString());
-                double tmpMin = Convert.ToDouble(tbxMincounts.Text.ToString());
+                double tmpMax, tmpMin;
+                if (!Double.TryParse(tbxMaxcounts.Text, out tmpMax) || !Double.TryParse(tbxMincounts.Text, out tmpMin))
+                    return;
 
                 // A floor of 255 keeps the divisor away from zero, and counts above full scale
                 // clamp to 100.00.
@@ -428,8 +430,9 @@ namespace GenericHid
                 lblScaleDevMaxUnits.Text = sCounts;
                 lblScaleDevMinUnits.Text = sCounts;
 
-                double tmpPct = Convert.ToDouble(tbxMaxcounts.Text);
-                double tmpMin = Convert.ToDouble(tbxMincounts.Text);
+                double tmpPct, tmpMin;
+                if (!Double.TryParse(tbxMaxcounts.Text, out tmpPct) || !Double.TryParse(tbxMincounts.Text, out tmpMin))
+                    return;
 
                 tbxMincounts.Text = (Convert.ToInt32(tmpMin / 100.0 * Convert.ToDouble(DeviceRec["FSCounts"]))).ToString();
                 tbxMaxcounts.Text = (Convert.ToInt32(tmpPct / 100.0 * Convert.ToDouble(DeviceRec["FSCounts"]))).ToString();
@@ -884,9 +887,9 @@ namespace GenericHid
 
                 btnSetFilename.Enabled = true;
 
-                nudIntvMin.Enabled = true;
-                nudIntvSec.Enabled = true;
-                nudIntvMsec.Enabled = true;
+                nudIntvMin.Enabled = rbnTimed.Checked;
+                nudIntvSec.Enabled = rbnTimed.Checked;
+                nudIntvMsec.Enabled = rbnTimed.Checked;
 
                 if ((GetASIC() == "3224") || (GetASIC() == "3018") || (GetASIC() == "3240D"))
                     gbxOversampling.Enabled = true;

@@ -162,7 +162,8 @@ namespace GenericHid
 				while (gInReport.evalState != teCmdState.esNOM_READING)
 				{
 					Thread.Sleep(20);
-					ReadResponse(gInReport.RawBuf);
+					if (!transferInProgress)					// A read still pending will take the reply.
+						ReadResponse(gInReport.RawBuf);
 					retries++;
 					if (retries > 20 && retries < 41)
 					{
@@ -401,7 +402,7 @@ namespace GenericHid
 
 						// While saving, the log is flushed every tick so that data survives an
 						// abrupt exit.
-						if (btnSaveData.Text != sSaveData)
+						if (bSaving)
 						{
 							swLogData.Flush();
 							lblSavedCount.Text = "Saved: " + gi32SaveIdx.ToString() + " points";
@@ -656,9 +657,9 @@ namespace GenericHid
 				}
 				catch (System.IO.IOException)
 				{
-					// If a writer is still held, it is reopened and a restart line is appended.
-					// Otherwise the UI goes back to not-saving.
-					if (swLogData != null)
+					// If a writer is still held open, it is reopened and a restart line is appended.
+					// Otherwise (none yet, or closed by an earlier stop) the UI goes back to not-saving.
+					if (swLogData != null && swLogData.BaseStream != null)
 					{
 						swLogData.Close();
 						swLogData =File.AppendText(saveFileDialog1.FileName);

@@ -427,13 +427,14 @@ namespace GenericHid
                     //  ILC init can take a long time
                     if (gOutReport.tCmdCommand == tCOMMANDS.CMD_PWR_OFF)
                     {
-                        // Power-off loop. It resends the command every 50 ms and gives up when
-                        // idlecount passes 36, about 1.85 s of retries. It also stops if bAppState
-                        // becomes esDiscon.
+                        // Power-off loop. It resends the command every 50 ms, reads the reply, and
+                        // gives up when idlecount passes 36, about 1.85 s of retries. It also stops
+                        // if bAppState becomes esDiscon.
                         while ((gInReport.evalState != teCmdState.esPwrOff && bAppState != teAppState.esDiscon))
                         {
                             SendCommand(gOutReport.RawBuf);
                             System.Threading.Thread.Sleep(50);
+                            ReadResponse(gInReport.RawBuf);
                             idlecount = idlecount + 1;
                             if (idlecount > 36)
                             {
@@ -555,6 +556,7 @@ namespace GenericHid
                  
                     System.Threading.Thread.Sleep(100);
                       btnOnOff.Enabled = true;
+                    OnOffBtn_ProcessingRet = true;
   
                 }
 
@@ -594,6 +596,7 @@ namespace GenericHid
 
             btnOnOff.Enabled = false;
             btnStartStopReading.Enabled = false;
+            bool bAllRead = true;
  
             try
             {
@@ -632,7 +635,10 @@ namespace GenericHid
                                 ReadEEPROM[((i-1) * 16) + n] = gInReport.EEPROM(n);
                         }
                         else
+                        {
+                            bAllRead = false;
                             MessageBox.Show("EEPROM Read FAILED.\n", "Error:", MessageBoxButtons.OK, MessageBoxIcon.Stop);
+                        }
                         btnOnOff.Enabled = true;
                     }
                 }
@@ -640,6 +646,7 @@ namespace GenericHid
             }
             catch (ObjectDisposedException)
             {
+                bAllRead = false;
                 MessageBox.Show("Communication with Eval board failed. \nUnplug board, reconnect, and try again.", " Communication Error:");
                 CloseCommunications();
                 lblConn.Text = "Not Connected";
@@ -654,8 +661,8 @@ namespace GenericHid
                     // Clear the report buffer.
                     gInReport.Clear();
 
-            // Once the family check passes, true is returned whether or not every block was read.
-            return true;
+            // True only when every block was read.
+            return bAllRead;
         }
 
         public bool DLxR_Write(tReg[] ReadEEPROM)
@@ -729,6 +736,7 @@ namespace GenericHid
                             MessageBox.Show("EEPROM Write FAILED.\n", "Error:", MessageBoxButtons.OK, MessageBoxIcon.Stop);
                             btnOnOff.Enabled = true;
                         }
+                        btnOnOff.Enabled = true;
                     }
                 }
 
@@ -844,13 +852,15 @@ namespace GenericHid
                         string MyConString = "Driver={Microsoft Text Driver (*.txt; *.csv)};Dbq="
                             + PathStr
                                         + ";Extensions=asc,csv,tab,txt;Persist Security Info=False";
-                        OdbcConnection con = new OdbcConnection(MyConString.Trim());
+                        using (OdbcConnection con = new OdbcConnection(MyConString.Trim()))
+                        {
                             con.Open();
                         sql_select = sql_select + @"[DevDefs2.csv]" + filter;
                         OdbcDataAdapter da = new OdbcDataAdapter(sql_select, con);
                         // The result table is always named "csv".
                         da.Fill(ds, "csv");
                         con.Close();
+                        }
                     }
                     catch (Exception ex)
                     {

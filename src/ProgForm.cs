@@ -246,8 +246,8 @@ namespace GenericHid
             btnRead.Enabled = true;
             // The write buttons stay disabled until a read has filled the array. This matters
             // because the six hidden registers are sent back from the array unchanged.
-            btnProgDLLR.Enabled = true;
-            btnWriteAll.Enabled = true;
+            btnProgDLLR.Enabled = success;
+            btnWriteAll.Enabled = success;
         }
 
         private void btnClose_Click(object sender, EventArgs e)
@@ -314,8 +314,8 @@ namespace GenericHid
 		/// <summary>
 		/// Parses all 58 visible value boxes into the array and then writes the whole array in one
 		/// call. Boxes are checked row by row across the four tables. The first bad box turns red
-		/// and stops the method before anything is written. Entries parsed before it have already
-		/// been changed in the array.
+		/// and stops the method before anything is written, leaving Write All enabled. Entries
+		/// parsed before it have already been changed in the array.
 		/// </summary>
 		private void btnWriteAll_Click(object sender, EventArgs e)
 		{
@@ -338,6 +338,8 @@ namespace GenericHid
                 if ((strWord.Length != 6) || (!UInt16.TryParse(strWord.Substring(2, 4), NmbStl, null, out word)))
                 {
                     tlpEEPROM1.Controls[iii + 16].BackColor = Color.Red;
+                    lblStatus.Text = "Ready.";
+                    btnWriteAll.Enabled = true;
                     return;
                 }
                 else
@@ -353,6 +355,8 @@ namespace GenericHid
                 if ((strWord.Length != 6) || (!UInt16.TryParse(strWord.Substring(2, 4), NmbStl, null, out word)))
                 {
                     tlpEEPROM2.Controls[iii + 16].BackColor = Color.Red;
+                    lblStatus.Text = "Ready.";
+                    btnWriteAll.Enabled = true;
                     return;
                 }
                 else
@@ -368,6 +372,8 @@ namespace GenericHid
                 if ((strWord.Length != 6) || (!UInt16.TryParse(strWord.Substring(2, 4), NmbStl, null, out word)))
                 {
                     tlpEEPROM3.Controls[iii + 16].BackColor = Color.Red;
+                    lblStatus.Text = "Ready.";
+                    btnWriteAll.Enabled = true;
                     return;
                 }
                 else
@@ -385,6 +391,8 @@ namespace GenericHid
                     if ((strWord.Length != 6) || (!UInt16.TryParse(strWord.Substring(2, 4), NmbStl, null, out word)))
                     {
                         tlpEEPROM4.Controls[iii + 16].BackColor = Color.Red;
+                        lblStatus.Text = "Ready.";
+                        btnWriteAll.Enabled = true;
                         return;
                     }
                     else

@@ -76,6 +76,10 @@ namespace HIDEval.Tests
                 Assert.Equal("10.00", ui.Text("tbxMincounts"));
                 ui.Get<RadioButton>("rbnDevCounts").Checked = true;
                 Assert.Equal("15099494", ui.Text("tbxMaxcounts"));
+
+                ui.Get<TextBox>("tbxMincounts").Text = "";
+                ui.Get<RadioButton>("rbnDevpct").Checked = true;
+                Assert.Equal("", ui.Text("tbxMincounts"));
             }
         }
     }

@@ -71,21 +71,26 @@ namespace HIDEval.Tests
                         ui.Get<Button>("btnRead", dialog).PerformClick();
                         Assert.Equal("0x1234", table1[21].Text);
 
-                        table1[21].Text = "0x12G4";
-                        ui.Get<Button>("btnWriteAll", dialog).PerformClick();
-                        Assert.Equal(Color.Red, table1[21].BackColor);
-                        Assert.Equal(0x1234, EvalBoard.Eeprom[5]);
-
                         table4[23].Text = "0xABCD";
                         table4[24].Text = "0x56EF";
                         ui.Get<Button>("btnProgDLLR", dialog).PerformClick();
                         Assert.Equal(0xABCD, EvalBoard.Eeprom[55]);
                         Assert.Equal(0x5600, EvalBoard.Eeprom[56]);
                         Assert.Equal(Color.LightGreen, table4[24].BackColor);
+
+                        table1[21].Text = "0x12G4";
+                        ui.Get<Button>("btnWriteAll", dialog).PerformClick();
+                        Assert.Equal(Color.Red, table1[21].BackColor);
+                        Assert.Equal(0x1234, EvalBoard.Eeprom[5]);
+                        Assert.Equal("Ready.", ui.Get<Label>("lblStatus", dialog).Text);
+                        table1[21].Text = "0x4321";
+                        ui.Get<Button>("btnWriteAll", dialog).PerformClick();
+                        Assert.Equal(0x4321, EvalBoard.Eeprom[5]);
                     });
                     ui.Click("btnDLLR");
                     ui.ThrowDialogFailure();
                     Assert.Empty(ui.Boxes);
+                    Assert.True(ui.Get<Button>("btnOnOff").Enabled);
                 }
                 finally
                 {
@@ -101,7 +106,11 @@ namespace HIDEval.Tests
             {
                 ui.Part("DLV", "I2C", "DLV 15 PSI G");
                 ui.PowerOn();
-                ui.OnDialog(dialog => ui.Get<Button>("btnRead", dialog).PerformClick());
+                ui.OnDialog(dialog =>
+                {
+                    ui.Get<Button>("btnRead", dialog).PerformClick();
+                    Assert.False(ui.Get<Button>("btnWriteAll", dialog).Enabled);
+                });
                 ui.Click("btnDLLR");
                 ui.ThrowDialogFailure();
                 Assert.Equal("Note:: Only DLH/R, DLL/R, and DLC can be read.", Assert.Single(ui.Boxes));

@@ -146,8 +146,11 @@ namespace HIDEval.Tests
                     Assert.Equal("Stop Saving...", ui.Text("btnSaveData"));
                     Assert.Equal("Stop Reading", ui.Text("btnStartStopReading"));
                     Assert.True(ui.WaitFor(() => ui.Text("btnSaveData") == "Save Data", 20000));
+                    using (new FileStream(log, FileMode.Open, FileAccess.ReadWrite, FileShare.None))
+                        ui.Click("btnSaveData");
+                    Assert.Equal("Can't start saving:: File is open in another program!", Assert.Single(ui.Boxes));
+                    Assert.Equal("Save Data", ui.Text("btnSaveData"));
                     ui.Click("btnStartStopReading");
-                    Assert.Empty(ui.Boxes);
                 }
                 string[] lines = File.ReadAllLines(log);
                 Assert.StartsWith("------> Starting capture:", lines[0]);
