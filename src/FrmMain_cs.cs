@@ -734,7 +734,6 @@ namespace GenericHid
                         if (!(teCmdState.esWR_DONE == gInReport.evalState))
                         {
                             MessageBox.Show("EEPROM Write FAILED.\n", "Error:", MessageBoxButtons.OK, MessageBoxIcon.Stop);
-                            btnOnOff.Enabled = true;
                         }
                         btnOnOff.Enabled = true;
                     }

@@ -322,9 +322,6 @@ namespace GenericHid
             Boolean success = false;
             Byte iByte = 0x00;
             Int32 iTick = 0x00;
-            lblStatus.Text = "Busy. May take 8 seconds.";
-            lblStatus.Refresh();
-            btnWriteAll.Enabled = false;
 
             Byte Bh, Bl;
             UInt16 word;
@@ -338,8 +335,6 @@ namespace GenericHid
                 if ((strWord.Length != 6) || (!UInt16.TryParse(strWord.Substring(2, 4), NmbStl, null, out word)))
                 {
                     tlpEEPROM1.Controls[iii + 16].BackColor = Color.Red;
-                    lblStatus.Text = "Ready.";
-                    btnWriteAll.Enabled = true;
                     return;
                 }
                 else
@@ -355,8 +350,6 @@ namespace GenericHid
                 if ((strWord.Length != 6) || (!UInt16.TryParse(strWord.Substring(2, 4), NmbStl, null, out word)))
                 {
                     tlpEEPROM2.Controls[iii + 16].BackColor = Color.Red;
-                    lblStatus.Text = "Ready.";
-                    btnWriteAll.Enabled = true;
                     return;
                 }
                 else
@@ -372,8 +365,6 @@ namespace GenericHid
                 if ((strWord.Length != 6) || (!UInt16.TryParse(strWord.Substring(2, 4), NmbStl, null, out word)))
                 {
                     tlpEEPROM3.Controls[iii + 16].BackColor = Color.Red;
-                    lblStatus.Text = "Ready.";
-                    btnWriteAll.Enabled = true;
                     return;
                 }
                 else
@@ -391,8 +382,6 @@ namespace GenericHid
                     if ((strWord.Length != 6) || (!UInt16.TryParse(strWord.Substring(2, 4), NmbStl, null, out word)))
                     {
                         tlpEEPROM4.Controls[iii + 16].BackColor = Color.Red;
-                        lblStatus.Text = "Ready.";
-                        btnWriteAll.Enabled = true;
                         return;
                     }
                     else
@@ -407,6 +396,9 @@ namespace GenericHid
                 //----------------------------------------------------------------
             }
 
+            lblStatus.Text = "Busy. May take 8 seconds.";
+            lblStatus.Refresh();
+            btnWriteAll.Enabled = false;
             // The overall result is shown only on register 7's box, Controls[23] of table 1: light
             // green for success, orange-red for failure.
             success = _MainForm.DLxR_Write(ReadEEPROM);
