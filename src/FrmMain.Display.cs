@@ -211,7 +211,6 @@ namespace GenericHid
         private void rbnPUnitsChanged(object sender, EventArgs e)
         {
             double dscale = 1;
-            string sfmt;
             System.Windows.Forms.RadioButton rbn_tmp;
             rbn_tmp = (System.Windows.Forms.RadioButton)sender;
 
@@ -487,16 +486,10 @@ namespace GenericHid
             double tmpAouf = 0;
             double tmpVsf = 0;          
             UInt16 ui16t = 0;
-            Int16 i16tmp = 0;
-            UInt32 i323;
             int pk = 0;
-            int any = 0;
             int i;
             int k;
-            int max = 0;
-            int min = 0;
             int sum = 0;
-            byte u8tmp;
             string ssPT = "";
             
 
@@ -931,7 +924,6 @@ namespace GenericHid
                 btnChangeAdr.Enabled = true;
                 rbnSync.Enabled = false;
                 tReg treg;
-                treg.ui16 = 0;
                 byte ucI2Cadr;
                 treg = gInReport.EEPROM(19);
                 byte ucBrd = treg.ui8EH;
@@ -1035,7 +1027,6 @@ namespace GenericHid
                 nudAddress.Enabled = true;
                 btnChangeAdr.Enabled = true;
                 tReg treg;
-                treg.ui16 = 0;
                 treg = gInReport.EEPROM(12);
 
                 byte ucBrd = treg.ui8EH;
@@ -1093,7 +1084,6 @@ namespace GenericHid
                 gbxConversion.Enabled = true;
 
                 tReg treg;
-                treg.ui16 = 0;
                 lblLot.Text = DLzz_LotID(10, 11);
                 treg = gInReport.EEPROM(12);
                 byte ucBrd = treg.ui8EH;

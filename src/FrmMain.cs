@@ -249,12 +249,6 @@ namespace GenericHid
 
 		private void btnChangeAdr_Click(object sender, EventArgs e)
 		{
-			string sMsg = null;
-			int retries = 0;
-			bool success = false;
-			TimeSpan ts;
-			bool bShortTime = false;
-
 			if (DeviceRec["Family"].ToString().Contains("DLH") ||
 				DeviceRec["Family"].ToString().Contains("DLL") ||
 				DeviceRec["Family"].ToString().Contains("DLC"))
@@ -282,9 +276,7 @@ namespace GenericHid
 				vOutReport.ui8ReportID = 0;
 				gInReport.Clear();
 
-				string asic = " ";
-				
-				asic = GetASIC();
+				string asic = GetASIC();
 				vOutReport.tCmdCommand = tCOMMANDS.CMD_SET_ADR;
 				// These ASICs take the new address in ui8Param, and the others take it in
 				// ui8I2CAdr. For 31014 with cbxIF checked, ui8Param is set to 0x03.
@@ -310,7 +302,6 @@ namespace GenericHid
 					if (gInReport.evalState == teCmdState.esWR_DONE)
 						{
 						StopTime = DateTime.Now;
-						ts = StopTime - StartTime;
 						if ((gInReport.evalState == teCmdState.esPwrOff) || (gInReport.evalState == teCmdState.esWR_DONE))
 						{
 							MessageBox.Show("Address Change succeeded.\n Power has been turned off.", "Change Complete:", MessageBoxButtons.OK, MessageBoxIcon.Information);
@@ -347,13 +338,6 @@ namespace GenericHid
 
 		private void ReadNOMOnce(System.Object sender, System.EventArgs e)
 		{
-			string sMsg = null;
-			string sVal = null;
-			int i32Raw = 0;
-			int datalen = 0;
-			int UnMask = 0;
-			double dPrsBCP = 0.0;
-
 			// A tick already queued when the timer stopped can still arrive, so it is ignored.
 			if (!(tmrContinuousDataCollect.Enabled))
 				return;                                             // Check for null calls.
@@ -373,8 +357,6 @@ namespace GenericHid
 
 				gLastReadingIdx = gReadingIdx;                    // Update index for next time.
 				lblUpdate.Refresh();
-
-				DateTime thetime = DateTime.Now;
 
 				// In continuous mode the board streams readings on its own. Otherwise a single
 				// reading is requested on each tick.
@@ -478,13 +460,10 @@ namespace GenericHid
 
 		private void SendCommand(byte[] outputReport)
 		{
-			string sMsg = null;
-			int retval = 0;
 			bool success = false;
 
 			try
 			{
-				success = false;
 				if (!hidHandle.IsInvalid)
 				{
 					if (MyHid.Capabilities.OutputReportByteLength > 0)
@@ -534,18 +513,10 @@ namespace GenericHid
 
 		private void ReadResponse(byte[] bReportbuf)
 		{
-			string sMsg = null;
-			int datalen = 0;
-			bool success = false;
-
 			try
 			{
-				success = false;
-
 				if (!hidHandle.IsInvalid)
 				{
-					success = false;
-
 					if (MyHid.Capabilities.InputReportByteLength > 0)
 					{
 						transferInProgress = true;
@@ -848,8 +819,6 @@ namespace GenericHid
 		private void cbxDeviceType_SelectedIndexChanged(object sender, EventArgs e)
 		{
 
-			int i = 0;
-			string sPunitsTrim = "options";
 			string sPunits = " -- ";
 
 			if (cbxDeviceType.SelectedIndex > 0)
@@ -988,8 +957,6 @@ namespace GenericHid
 
 		private void tbxP_TextChanged(object sender, EventArgs e)
 		{
-			bool ib = false;
-
 			// Conversion is attempted only after both limits have left their placeholder values.
 			if ((tbxMinP.Text != sCustomval) && (tbxMaxP.Text != sCustomval))
 				if ((tbxMinP.Text != sInitVal) && (tbxMaxP.Text != sInitVal))

@@ -89,7 +89,6 @@ namespace GenericHid
             {
                 for (iRow = 0; iRow < 16; ++iRow)
                 {
-                    index = 64 + ((16 * iCol) + iRow);
                     lblVal[(16 * iCol) + iRow] = new TextBox();
                     lblVal[(16 * iCol) + iRow].Name = "valEEP" + ((16 * iCol) + iRow).ToString().PadLeft(2, '0');
                     lblVal[(16 * iCol) + iRow].Text = " -- ";
@@ -216,12 +215,9 @@ namespace GenericHid
 		private void btnRead_Click(object sender, EventArgs e)
 		{
             Boolean success = false;
-            Byte iByte = 0x00;
-            Int32 iTick = 0x00;
             lblStatus.Text = "Busy. May take 8 seconds.";
             lblStatus.Refresh();
             btnRead.Enabled = false;
-            TextBox txBox = new TextBox();
 
             // The display is filled from the array whether or not the read reports success.
             success = _MainForm.DLxR_Read(ReadEEPROM);
@@ -320,8 +316,6 @@ namespace GenericHid
 		private void btnWriteAll_Click(object sender, EventArgs e)
 		{
             Boolean success = false;
-            Byte iByte = 0x00;
-            Int32 iTick = 0x00;
 
             Byte Bh, Bl;
             UInt16 word;
