@@ -19,19 +19,18 @@ namespace GenericHid
         /// </summary>
         private bool InitConversionUnits ()
         {
-            int i32tmp;
-            int i323rdy;
-            double dtmp;
+            int i32MaxCounts;
+            int i32MinCounts;
             double dmax;
             double dmin;
             double dscale = 1;
-            double dtmp2, dtmp3;
+            double dMaxPct, dMinPct;
             bool blValidScale = false;
             bool blErrScale = false;
 
             // device counts
 
-            blValidScale = Int32.TryParse(tbxMaxcounts.Text, out i32tmp);
+            blValidScale = Int32.TryParse(tbxMaxcounts.Text, out i32MaxCounts);
             // Text that parses as an integer is used as counts directly. Only non-integer text in
             // percent mode is read as percent of FSCounts. rbnDevpct_CheckedChanged writes
             // percents with two decimals so they take this path.
@@ -43,12 +42,12 @@ namespace GenericHid
             {
                 if (rbnDevpct.Checked == true)
                 {
-                    blValidScale = Double.TryParse(tbxMaxcounts.Text, out dtmp2);
+                    blValidScale = Double.TryParse(tbxMaxcounts.Text, out dMaxPct);
                     if (blValidScale)
                     {
                         // Example: 90.00% with FSCounts 16383 gives 14744.7, and Convert.ToInt32
                         // rounds that to 14745 (ties go to even).
-                        i32tmp = Convert.ToInt32((dtmp2 / 100.0) * Convert.ToDouble(DeviceRec["FSCounts"]));
+                        i32MaxCounts = Convert.ToInt32((dMaxPct / 100.0) * Convert.ToDouble(DeviceRec["FSCounts"]));
                     }                 
                 }
                 else
@@ -63,7 +62,7 @@ namespace GenericHid
                 }
             }
 
-            blValidScale = Int32.TryParse(tbxMincounts.Text, out i323rdy);
+            blValidScale = Int32.TryParse(tbxMincounts.Text, out i32MinCounts);
             if (blValidScale)
             {   
                 tbxMincounts.BackColor = System.Drawing.SystemColors.Window;
@@ -72,10 +71,10 @@ namespace GenericHid
             {
                 if (rbnDevpct.Checked == true)
                 {
-                    blValidScale = Double.TryParse(tbxMincounts.Text, out dtmp3);
+                    blValidScale = Double.TryParse(tbxMincounts.Text, out dMinPct);
                     if (blValidScale)
                     {
-                        i323rdy = Convert.ToInt32((dtmp3 / 100.0) * Convert.ToDouble(DeviceRec["FSCounts"]));
+                        i32MinCounts = Convert.ToInt32((dMinPct / 100.0) * Convert.ToDouble(DeviceRec["FSCounts"]));
                     }                    
                 }
                 else
@@ -92,7 +91,7 @@ namespace GenericHid
 
             // P units
 
-            blValidScale = Double.TryParse(tbxMinP.Text, out dtmp);
+            blValidScale = Double.TryParse(tbxMinP.Text, out dmin);
             if (blValidScale == true)
             {
                 tbxMinP.BackColor = System.Drawing.SystemColors.Window;
@@ -117,14 +116,14 @@ namespace GenericHid
 
             // check differences
 
-            if (i32tmp == i323rdy)
+            if (i32MaxCounts == i32MinCounts)
             {
                 tbxMincounts.BackColor = System.Drawing.Color.Red;
                 tbxMaxcounts.BackColor = System.Drawing.Color.Red;
                 blErrScale = true;
             }
 
-            if (dmax == dtmp)
+            if (dmax == dmin)
             {
                 tbxMinP.BackColor = System.Drawing.Color.Red;
                 tbxMaxP.BackColor = System.Drawing.Color.Red;
@@ -138,7 +137,7 @@ namespace GenericHid
 
             // A reversed count range is only highlighted. It still returns true and stores a
             // negative span.
-            if (i32tmp > i323rdy)
+            if (i32MaxCounts > i32MinCounts)
             {
                 tbxMincounts.BackColor = System.Drawing.SystemColors.Window;
             }
@@ -148,10 +147,10 @@ namespace GenericHid
             }         
 
 
-            gSpanCounts = i32tmp - i323rdy;
-            gMinCounts = i323rdy;
-            gSpanP = dmax - dtmp;
-            gMinP = dtmp;
+            gSpanCounts = i32MaxCounts - i32MinCounts;
+            gMinCounts = i32MinCounts;
+            gSpanP = dmax - dmin;
+            gMinP = dmin;
 
             // dscale is psi per one entered unit. Example: 1 bar = 14.50377 psi, so a 0..2 bar
             // range gives gSpanPSI 29.00754. Unknown unit text is taken as psi.

@@ -339,8 +339,8 @@ namespace GenericHid
  
         private bool OnOffBtn_Processing()
         {
-            bool OnOffBtn_ProcessingRet = default(bool);
-            byte tempbyt = 0;
+            bool success = false;
+            byte adapterID = 0;
             int idlecount = 0;
 
             try
@@ -379,9 +379,9 @@ namespace GenericHid
                 }
                 // PinoutID must parse as a byte (0..255). Otherwise nothing is sent and the UI
                 // returns to the disconnected state.
-                if (byte.TryParse(DeviceRec["PinoutID"].ToString(), out tempbyt))
+                if (byte.TryParse(DeviceRec["PinoutID"].ToString(), out adapterID))
                 { 
-                    gOutReport.ui8AdapterID = tempbyt;
+                    gOutReport.ui8AdapterID = adapterID;
                 }
                 else
                 {
@@ -556,7 +556,7 @@ namespace GenericHid
                  
                     System.Threading.Thread.Sleep(100);
                       btnOnOff.Enabled = true;
-                    OnOffBtn_ProcessingRet = true;
+                    success = true;
   
                 }
 
@@ -576,7 +576,7 @@ namespace GenericHid
 
 
  
-            return OnOffBtn_ProcessingRet;
+            return success;
         }
         public bool DLxR_Read(tReg[] ReadEEPROM)
         {
@@ -878,83 +878,83 @@ namespace GenericHid
         public string GetASIC()
         {
  
-            string GetASICRet;
-            GetASICRet = "null";
-            string Pinout = DeviceRec["PinoutID"].ToString().Trim();
+            string asic;
+            asic = "null";
+            string PinoutID = DeviceRec["PinoutID"].ToString().Trim();
 
-            switch (Pinout)
+            switch (PinoutID)
             {
                 case "1":
-                    GetASICRet = "31014";
+                    asic = "31014";
                     break;
                 case "2":
-                    GetASICRet = "31014";
+                    asic = "31014";
                     break;
                 case "3":
-                    GetASICRet = "31014";
+                    asic = "31014";
                     break;
                 case "4":
-                    GetASICRet = "3224";
+                    asic = "3224";
                     break;
                 case "5":
-                    GetASICRet = "3224";
+                    asic = "3224";
                     break;
                 case "6":
-                    GetASICRet = "31050A";
+                    asic = "31050A";
                     break;
                 case "7":
-                    GetASICRet = "31050A";
+                    asic = "31050A";
                     break;
                 case "8":
-                    GetASICRet = "31050D";
+                    asic = "31050D";
                     break;
                 case "9":
-                    GetASICRet = "31050D";
+                    asic = "31050D";
                     break;
                 case "10":
-                    GetASICRet = "31050D";
+                    asic = "31050D";
                     break;
                 case "11":
-                    GetASICRet = "31050";
+                    asic = "31050";
                     break;
                 case "12":
-                    GetASICRet = "31050";
+                    asic = "31050";
                     break;
                 case "13":
-                    GetASICRet = "3018";
+                    asic = "3018";
                     break;
                 case "14":
-                    GetASICRet = "3018";
+                    asic = "3018";
                     break;
                 case "15":
-                    GetASICRet = "3018";
+                    asic = "3018";
                     break;
                 case "16":
-                    GetASICRet = "3240D";
+                    asic = "3240D";
                     break;
                 case "17":
-                    GetASICRet = "3240D";
+                    asic = "3240D";
                     break;
                 case "18":
-                    GetASICRet = "3240A";
+                    asic = "3240A";
                     break;
                 case "19":
-                    GetASICRet = "31014";
+                    asic = "31014";
                     break;
                 case "20":
-                    GetASICRet = "31014";
+                    asic = "31014";
                     break;
                 default:
-                    GetASICRet = "null";
+                    asic = "null";
                     break;
             }
             // PinoutID 15 with the "LD2-LD4-I2C" pinout is the one case that uses a different chip
             // from the table above.
-            if ("15" == Pinout)
+            if ("15" == PinoutID)
                 if ("LD2-LD4-I2C" == DeviceRec["Pinout"].ToString().Trim())
-                    GetASICRet = "3224";
+                    asic = "3224";
 
-            return GetASICRet;
+            return asic;
         }
 
         /// <summary>
@@ -964,23 +964,22 @@ namespace GenericHid
         public string GetAdapter()
         {
  
-            string GetAdapterRet;
-            GetAdapterRet = sInitVal;
-            string Pinout = DeviceRec["PinoutID"].ToString().Trim();
+            string adapter;
+            adapter = sInitVal;
             string Family = DeviceRec["Family"].ToString().Trim();
-            string spout = DeviceRec["Pinout"].ToString().Trim();
+            string Pinout = DeviceRec["Pinout"].ToString().Trim();
 
             if (@"ELVX" == Family)
-                GetAdapterRet = "EK-02-ADPT02";
+                adapter = "EK-02-ADPT02";
             else if (@"AABP" == Family)
-                GetAdapterRet = "EK-02-ADPT01";
+                adapter = "EK-02-ADPT01";
             else if (@"DLC" == Family)
                 {
-                if ("LD2-LD4-I2C" == spout)
-                    GetAdapterRet = "EK-02-ADPT03";
+                if ("LD2-LD4-I2C" == Pinout)
+                    adapter = "EK-02-ADPT03";
             }
    
-            return GetAdapterRet;
+            return adapter;
         }
        
     }

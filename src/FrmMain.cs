@@ -819,7 +819,7 @@ namespace GenericHid
 		private void cbxDeviceType_SelectedIndexChanged(object sender, EventArgs e)
 		{
 
-			string sPunits = " -- ";
+			string sAdapter = " -- ";
 
 			if (cbxDeviceType.SelectedIndex > 0)
 			{
@@ -848,12 +848,12 @@ namespace GenericHid
 
 				gFSOCounts = Convert.ToInt32(DeviceRec["FSCounts"]);
 
-				sPunits = GetAdapter();
-				lblAdapter.Text = "Use Adapter:\n" + sPunits;
+				sAdapter = GetAdapter();
+				lblAdapter.Text = "Use Adapter:\n" + sAdapter;
 				lblAdapter.Visible = false;
 				// The adapter note is shown only when GetAdapter returns something other than
 				// sInitVal.
-				if (sInitVal != sPunits)
+				if (sInitVal != sAdapter)
 					lblAdapter.Visible = true;
 
 				rbn3v3.Text = "3.0 V";

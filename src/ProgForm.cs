@@ -48,7 +48,7 @@ namespace GenericHid
 		{
 			Int32 iRow, iCol, index;
             Label[] lblAdr = new Label[256];
-            TextBox[] lblVal = new TextBox[64];
+            TextBox[] tbxVal = new TextBox[64];
 			ReadEEPROM = new FrmMain.tReg[64]; // 64 registers = 128 bytes @ 16 bits
 			
 			// Clears any controls left from an earlier load so the Controls indices start again at
@@ -89,19 +89,19 @@ namespace GenericHid
             {
                 for (iRow = 0; iRow < 16; ++iRow)
                 {
-                    lblVal[(16 * iCol) + iRow] = new TextBox();
-                    lblVal[(16 * iCol) + iRow].Name = "valEEP" + ((16 * iCol) + iRow).ToString().PadLeft(2, '0');
-                    lblVal[(16 * iCol) + iRow].Text = " -- ";
-                    lblVal[(16 * iCol) + iRow].Margin = new Padding(1);
+                    tbxVal[(16 * iCol) + iRow] = new TextBox();
+                    tbxVal[(16 * iCol) + iRow].Name = "valEEP" + ((16 * iCol) + iRow).ToString().PadLeft(2, '0');
+                    tbxVal[(16 * iCol) + iRow].Text = " -- ";
+                    tbxVal[(16 * iCol) + iRow].Margin = new Padding(1);
                 }
             }
 
             for (iRow = 0; iRow < 16; ++iRow)
             {
-                tlpEEPROM1.Controls.Add(lblVal[iRow] , 1, iRow);
-                tlpEEPROM2.Controls.Add(lblVal[iRow + 16], 1, iRow);
-                tlpEEPROM3.Controls.Add(lblVal[iRow + 32], 1, iRow);
-                tlpEEPROM4.Controls.Add(lblVal[iRow + 48], 1, iRow);
+                tlpEEPROM1.Controls.Add(tbxVal[iRow] , 1, iRow);
+                tlpEEPROM2.Controls.Add(tbxVal[iRow + 16], 1, iRow);
+                tlpEEPROM3.Controls.Add(tbxVal[iRow + 32], 1, iRow);
+                tlpEEPROM4.Controls.Add(tbxVal[iRow + 48], 1, iRow);
                 if (iRow > 9) tlpEEPROM4.Controls[16 + iRow].Hide();
                 // Registers 26 to 31 can be seen but not edited. Write-all still parses and sends
                 // whatever text they hold.
@@ -258,13 +258,13 @@ namespace GenericHid
         /// </summary>
         private void btnProgDLLR_Click(object sender, EventArgs e)
         {
-            Byte AL, AH, BH;
-            UInt16 wAL;
-            String strAL, strBH;
+            Byte reg55H, reg55L, reg56H;
+            UInt16 word;
+            String str55, str56;
             Boolean success = false;
             NumberStyles NmbStl = NumberStyles.HexNumber;
-            strAL = tlpEEPROM4.Controls[23].Text;
-            if ((strAL.Length != 6) || (!UInt16.TryParse(strAL.Substring(2, 4), NmbStl, null, out wAL)))
+            str55 = tlpEEPROM4.Controls[23].Text;
+            if ((str55.Length != 6) || (!UInt16.TryParse(str55.Substring(2, 4), NmbStl, null, out word)))
             {
                 tlpEEPROM4.Controls[23].BackColor = Color.Red;
                 return;
@@ -272,14 +272,13 @@ namespace GenericHid
             else
             {
                 tlpEEPROM4.Controls[23].BackColor = Color.Azure;
-                // For "0x12AB", AL gets 0x12 (the high byte) and AH gets 0xAB (the low byte). They
-                // are passed to DLxR_1Write in that order.
-                AL = (Byte)(wAL / 256);
-                AH = (Byte)(wAL % 256);
+                // For "0x12AB", reg55H gets 0x12 and reg55L gets 0xAB.
+                reg55H = (Byte)(word / 256);
+                reg55L = (Byte)(word % 256);
             }
 
-            strBH = tlpEEPROM4.Controls[24].Text;
-            if ((strBH.Length != 6) || (!UInt16.TryParse(strBH.Substring(2, 4), NmbStl, null, out wAL)))
+            str56 = tlpEEPROM4.Controls[24].Text;
+            if ((str56.Length != 6) || (!UInt16.TryParse(str56.Substring(2, 4), NmbStl, null, out word)))
             {
                 tlpEEPROM4.Controls[24].BackColor = Color.Red;
                 return;
@@ -288,15 +287,15 @@ namespace GenericHid
             {
                 tlpEEPROM4.Controls[24].BackColor = Color.Azure;
                 // Only the high byte of register 56 is kept. Its low byte is written as 0.
-                BH = (Byte)(wAL / 256);
+                reg56H = (Byte)(word / 256);
             }
             // Register 56 is written only after register 55 reports success. Green marks a
             // register as written, and orange-red marks a failed write.
-            success = _MainForm.DLxR_1Write(55, AL, AH);
+            success = _MainForm.DLxR_1Write(55, reg55H, reg55L);
             if (success)
             {
                 tlpEEPROM4.Controls[23].BackColor = Color.LightGreen;
-                success = _MainForm.DLxR_1Write(56, BH, 0);
+                success = _MainForm.DLxR_1Write(56, reg56H, 0);
                 if (!success) tlpEEPROM4.Controls[24].BackColor = Color.OrangeRed;
                 else tlpEEPROM4.Controls[24].BackColor = Color.LightGreen;
             }
