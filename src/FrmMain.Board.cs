@@ -132,7 +132,7 @@ namespace GenericHid
         {
             btnOnOff.Enabled = false;
             OnOffBtn_Processing();
-            if (bAppState == teAppState.esVSFault)
+            if (gAppState == teAppState.esVSFault)
                 OnOffBtn_Processing();
         }
 

@@ -69,7 +69,7 @@ namespace GenericHid
             this.rbnPAtm = new System.Windows.Forms.RadioButton();
             this.rbnPKPa = new System.Windows.Forms.RadioButton();
             this.rbnPPa = new System.Windows.Forms.RadioButton();
-            this.rbmPinHg = new System.Windows.Forms.RadioButton();
+            this.rbnPinHg = new System.Windows.Forms.RadioButton();
             this.rbnPcmHg = new System.Windows.Forms.RadioButton();
             this.rbnPmmHg = new System.Windows.Forms.RadioButton();
             this.rbnPinH2O = new System.Windows.Forms.RadioButton();
@@ -583,7 +583,7 @@ namespace GenericHid
             this.gbxPunits.Controls.Add(this.rbnPAtm);
             this.gbxPunits.Controls.Add(this.rbnPKPa);
             this.gbxPunits.Controls.Add(this.rbnPPa);
-            this.gbxPunits.Controls.Add(this.rbmPinHg);
+            this.gbxPunits.Controls.Add(this.rbnPinHg);
             this.gbxPunits.Controls.Add(this.rbnPcmHg);
             this.gbxPunits.Controls.Add(this.rbnPmmHg);
             this.gbxPunits.Controls.Add(this.rbnPinH2O);
@@ -637,12 +637,12 @@ namespace GenericHid
             this.rbnPPa.Text = "Pa";
             this.rbnPPa.CheckedChanged += new System.EventHandler(this.rbnPUnitsChanged);
             // 
-            // rbmPinHg
+            // rbnPinHg
             // 
-            this.rbmPinHg.Location = new System.Drawing.Point(105, 40);
-            this.rbmPinHg.Size = new System.Drawing.Size(90, 22);
-            this.rbmPinHg.Text = "inHg";
-            this.rbmPinHg.CheckedChanged += new System.EventHandler(this.rbnPUnitsChanged);
+            this.rbnPinHg.Location = new System.Drawing.Point(105, 40);
+            this.rbnPinHg.Size = new System.Drawing.Size(90, 22);
+            this.rbnPinHg.Text = "inHg";
+            this.rbnPinHg.CheckedChanged += new System.EventHandler(this.rbnPUnitsChanged);
             // 
             // rbnPcmHg
             // 

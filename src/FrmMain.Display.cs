@@ -335,7 +335,7 @@ namespace GenericHid
 
             lblPunits.Text = gsUnits;
             // While reading, the value label is left for updates from the readings.
-            if (bAppState != teAppState.esReading)
+            if (gAppState != teAppState.esReading)
             {
                 lblP.Text = sInitVal;
             }
@@ -353,7 +353,7 @@ namespace GenericHid
             // bTdeg is true only for the sDegC button. Every other choice shows raw temperature.
             bTdeg = (rbn_tmp.Text == sDegC);
 
-            if (bAppState != teAppState.esReading)
+            if (gAppState != teAppState.esReading)
             {
                 lblT.Text = sInitVal;
             }
@@ -445,11 +445,11 @@ namespace GenericHid
         private void lblConn_Click(object sender, EventArgs e)
         {
             string sMB = lblDBRev.Text;
-            if (bAppState == teAppState.esDiscon)
+            if (gAppState == teAppState.esDiscon)
             {
                 MessageBox.Show(sMB, "Evaluation Board Info:", MessageBoxButtons.OK, MessageBoxIcon.Information);
             } else
-                if ((bAppState == teAppState.esUSBCon) || (bAppState == teAppState.esDUTOff))
+                if ((gAppState == teAppState.esUSBCon) || (gAppState == teAppState.esDUTOff))
             {
                 MessageBox.Show(sMB + " \nFirmware version: " + gsEVMver, "Evaluation Board Info:", MessageBoxButtons.OK, MessageBoxIcon.Information);
 
@@ -461,7 +461,7 @@ namespace GenericHid
         /// </summary>
         private void lblLED_DoubleClick(object sender, EventArgs e)
         {
-            if (bAppState == teAppState.esDUTOn)
+            if (gAppState == teAppState.esDUTOn)
             {
                 if ((GetASIC() == "3224") || (GetASIC() == "3018") || (GetASIC() == "3240D") || (GetASIC() == "31014"))
                 {
@@ -747,7 +747,7 @@ namespace GenericHid
         }
 
         /// <summary>
-        /// Disables reading controls but leaves bAppState unchanged.
+        /// Disables reading controls but leaves gAppState unchanged.
         /// </summary>
         public void UIToReconnect()
         {
@@ -765,17 +765,17 @@ namespace GenericHid
         /// </summary>
         public void UIToDiscon()
         {
-            if (bAppState == teAppState.esDiscon)
+            if (gAppState == teAppState.esDiscon)
                 return;
 
             InitializeDisplay();
 
-            bAppState = teAppState.esDiscon;
+            gAppState = teAppState.esDiscon;
         }
 
         public void UIToConnected()
         {
-            bAppState = teAppState.esUSBCon;
+            gAppState = teAppState.esUSBCon;
 
             lblConn.Text = "Connected";
             lblConn.ForeColor = System.Drawing.Color.DarkGreen;
@@ -809,7 +809,7 @@ namespace GenericHid
         /// </summary>
         public void UIToDUTOff()
         {
-            if (bAppState == teAppState.esDUTOn)
+            if (gAppState == teAppState.esDUTOn)
             {
                 gbxDevice.Enabled = true;
                 gbxDevice.BackColor = System.Drawing.Color.Wheat;
@@ -823,7 +823,7 @@ namespace GenericHid
                 rbn5v.Enabled = blLast5vstate;
             }
             else
-                if (bAppState == teAppState.esUSBCon || lblConn.Text == "Connected")
+                if (gAppState == teAppState.esUSBCon || lblConn.Text == "Connected")
             { 
             }
             else
@@ -858,7 +858,7 @@ namespace GenericHid
             gbxTunits.Enabled = false;
             rbnVs.Visible = false;
 
-            bAppState = teAppState.esDUTOff;
+            gAppState = teAppState.esDUTOff;
         }
 
         /// <summary>
@@ -868,7 +868,7 @@ namespace GenericHid
         /// </summary>
         public void UIToDUTOn()
         {
-            if (bAppState == teAppState.esReading)
+            if (gAppState == teAppState.esReading)
             { 
                 btnStartStopReading.Text = sStartReading;
                 btnOnOff.Enabled = true;
@@ -891,7 +891,7 @@ namespace GenericHid
 
             }
             else
-                if (bAppState == teAppState.esDUTOff)
+                if (gAppState == teAppState.esDUTOff)
             {
 
             // The board must report idle. Otherwise power-on stops and the state is left
@@ -1205,7 +1205,7 @@ namespace GenericHid
                 gbxTunits.Enabled = true;
             }
 
-            bAppState = teAppState.esDUTOn;
+            gAppState = teAppState.esDUTOn;
         }
 
         /// <summary>
@@ -1230,7 +1230,7 @@ namespace GenericHid
                 nudIntvSec.Enabled = false;
 
 
-            bAppState = teAppState.esReading;
+            gAppState = teAppState.esReading;
         }
     }
 }

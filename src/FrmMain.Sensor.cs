@@ -155,7 +155,7 @@ namespace GenericHid
         private RadioButton rbnPAtm;
         private RadioButton rbnPKPa;
         private RadioButton rbnPPa;
-        private RadioButton rbmPinHg;
+        private RadioButton rbnPinHg;
         private RadioButton rbnPcmH2O;
         private RadioButton rbnPinH2O;
         private RadioButton rbnPmmHg;
@@ -311,7 +311,7 @@ namespace GenericHid
 
         // application states
 
-        private teAppState bAppState;
+        private teAppState gAppState;
         private bool blLast3v3state;
         private bool blLast5vstate;
 
@@ -349,7 +349,7 @@ namespace GenericHid
 
                 gOutReport.ui8ReportID = 0;
                 gInReport.Clear();
-                if (bAppState == teAppState.esDUTOff)
+                if (gAppState == teAppState.esDUTOff)
                 {
                     gOutReport.tCmdCommand = tCOMMANDS.CMD_SET_IDLE;
                     // With a variable supply, ui8VsSelect is the voltage in tenths of a volt (33,
@@ -429,8 +429,8 @@ namespace GenericHid
                     {
                         // Power-off loop. It resends the command every 50 ms, reads the reply, and
                         // gives up when idlecount passes 36, about 1.85 s of retries. It also stops
-                        // if bAppState becomes esDiscon.
-                        while ((gInReport.evalState != teCmdState.esPwrOff && bAppState != teAppState.esDiscon))
+                        // if gAppState becomes esDiscon.
+                        while ((gInReport.evalState != teCmdState.esPwrOff && gAppState != teAppState.esDiscon))
                         {
                             SendCommand(gOutReport.RawBuf);
                             System.Threading.Thread.Sleep(50);
@@ -447,10 +447,10 @@ namespace GenericHid
                     }
                     else
                     {
-                        // Power-on loop. It waits for esIdle and ends early if bAppState becomes
+                        // Power-on loop. It waits for esIdle and ends early if gAppState becomes
                         // esDiscon, which is set outside this method. esNOM_READING replies are
                         // re-read without advancing idlecount.
-                        while ((gInReport.evalState != teCmdState.esIdle && bAppState != teAppState.esDiscon))
+                        while ((gInReport.evalState != teCmdState.esIdle && gAppState != teAppState.esDiscon))
                         {
                             if (gInReport.evalState == teCmdState.esNOM_READING)
                             {
@@ -516,11 +516,11 @@ namespace GenericHid
                             else
                             {
                                 // A supply fault returns with no message and without re-enabling
-                                // btnOnOff. bAppState is set to esVSFault so the caller can retry.
+                                // btnOnOff. gAppState is set to esVSFault so the caller can retry.
                                 if (gInReport.evalState == teCmdState.esVS_FAULT)
                                 {
                                     // pass this up to start reading, to try again.
-                                    bAppState = teAppState.esVSFault;
+                                    gAppState = teAppState.esVSFault;
                                     return false;
                                 }
                                 System.Threading.Thread.Sleep(10);
@@ -547,9 +547,9 @@ namespace GenericHid
 
                     StopTime = System.DateTime.Now;
 
-                    // bAppState still holds the state from before the command. esDUTOff here
+                    // gAppState still holds the state from before the command. esDUTOff here
                     // therefore means the sensor was just powered on.
-                    if (bAppState == teAppState.esDUTOff)
+                    if (gAppState == teAppState.esDUTOff)
                         UIToDUTOn();
                     else
                         UIToDUTOff();

@@ -28,7 +28,7 @@ namespace GenericHid
 
 			// If the board is not in the state the UI expects, it is brought back into line and
 			// the handler returns. The user must click again to actually start or stop.
-			if (bAppState == teAppState.esDUTOn)
+			if (gAppState == teAppState.esDUTOn)
 			{
 				if (gInReport.evalState == teCmdState.esIdle)
 				{
@@ -50,7 +50,7 @@ namespace GenericHid
 					return;
 				}
 			}
-			else if (bAppState == teAppState.esReading)
+			else if (gAppState == teAppState.esReading)
 			{
 				switch (gInReport.evalState)
 				{
@@ -66,7 +66,7 @@ namespace GenericHid
 			
 			// Here the app state matches the board state. DUTOn means start reading; otherwise it
 			// means stop.
-			if (bAppState == teAppState.esDUTOn)
+			if (gAppState == teAppState.esDUTOn)
 			{
 				UInt32 ui32Interval;
 
@@ -424,7 +424,7 @@ namespace GenericHid
 				transferInProgress = false;
 				// A new read is queued only while gDoReads is set, the app is not in error, and
 				// the last report still says NOM_READING. Any other state ends the read chain.
-				if (gDoReads && !(bAppState == teAppState.esError))
+				if (gDoReads && !(gAppState == teAppState.esError))
 				{
 					if (gInReport.evalState == teCmdState.esNOM_READING && fileStreamDeviceData.CanRead)
 					{
@@ -440,13 +440,13 @@ namespace GenericHid
 			{
 				transferInProgress = false;
 				MyMarshalToForm("StopReadTimer", "GetInputRepData");
-				bAppState = teAppState.esError;
+				gAppState = teAppState.esError;
 			}
 			catch (System.ObjectDisposedException)
 			{
 				transferInProgress = false;
 				MyMarshalToForm("StopReadTimer", "GetInputRepData");
-				bAppState = teAppState.esError;
+				gAppState = teAppState.esError;
 			}
 			catch (IndexOutOfRangeException)
 			{
@@ -598,7 +598,7 @@ namespace GenericHid
 					// AppendText keeps earlier captures in the file, and each one is separated by
 					// its "Starting capture" line.
 					swLogData =File.AppendText(saveFileDialog1.FileName);
-					if (bAppState == teAppState.esReading)
+					if (gAppState == teAppState.esReading)
 					{
 						swLogData.WriteLine("------> Starting capture: {0}  {1}", DateTime.Now.ToShortDateString(), DateTime.Now.ToLongTimeString());
 						swLogData.WriteLine("Device Type: " + sDevPkg);
@@ -621,7 +621,7 @@ namespace GenericHid
 						bSaving = true;
 					}
 					else
-						if (bAppState == teAppState.esDUTOn)
+						if (gAppState == teAppState.esDUTOn)
 					{
 						btnStartStopReading.PerformClick();
 					}
@@ -823,7 +823,7 @@ namespace GenericHid
 
 			if (cbxDeviceType.SelectedIndex > 0)
 			{
-				if ((bAppState == teAppState.esUSBCon) || (bAppState == teAppState.esDUTOff))
+				if ((gAppState == teAppState.esUSBCon) || (gAppState == teAppState.esDUTOff))
 					if (lblConn.Text == "Connected")
 						UIToConnected();
 				else
