@@ -905,7 +905,7 @@ namespace GenericHid
 
 
             // An I2Cadr of 208 is taken as no adapter and aborts power-on.
-            if (gInReport.I2Cadr == 208)
+            if (gInReport.I2Cadr == BAD_ADP_VAL)
             {
                 MessageBox.Show("Device Adapter not found. Check installation.",
                     "Adapter Error:", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
@@ -960,7 +960,7 @@ namespace GenericHid
 
                 // With SPI, the button offers only an interface switch, and only if
                 // ShowDLVR_IFSwap is set. nudAddress shows the stored I2C address.
-                if (gInReport.I2Cadr == 240)  // 240 = SPI
+                if (gInReport.I2Cadr == SPI_ADR_VAL)
                 {
                     lblI2Cadr.Text = "Device has SPI interface.";
                     if (HIDEval.Properties.Settings.Default.ShowDLVR_IFSwap)
@@ -985,14 +985,14 @@ namespace GenericHid
 
                 // Sleep can be selected only on I2C parts with pinout 2. Both rbnSync and rbnSleep
                 // are disabled otherwise.
-                if (gInReport.ComCfg == 99)
+                if (gInReport.ComCfg == SLEEP_CFG)
                 {
                     lblSleep.Text = "SLEEP MODE";
 
                     rbnSync.Enabled = false;
                     rbnSleep.Enabled = false;
 
-                    if (gInReport.I2Cadr == 240)
+                    if (gInReport.I2Cadr == SPI_ADR_VAL)
                     {
                         rbnSleep.Enabled = false;
                         rbnSleep.Checked = false;
@@ -1063,7 +1063,7 @@ namespace GenericHid
                 if (gbVarOS == true)
                     gbxOversampling.Enabled = true;
 
-                if (gInReport.I2Cadr == 240)  // 240 = SPI
+                if (gInReport.I2Cadr == SPI_ADR_VAL)
                 {
                     lblI2Cadr.Text = "Using SPI; I2C Adr= " + ucI2Cadr.ToString();
                     btnChangeAdr.Text = "Change I2C Adr To:";

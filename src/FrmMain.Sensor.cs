@@ -469,10 +469,9 @@ namespace GenericHid
                                     }
                                     else
                                     {
-                                        // ComCfg 8 is the value named ANALOGID. Any other non-zero
-                                        // value names a digital adapter, e.g. ComCfg 3 gives
-                                        // "DIG-03".
-                                        if (8 == gInReport.ComCfg)
+                                        // Any ComCfg other than ANALOGID names a digital adapter,
+                                        // e.g. ComCfg 3 gives "DIG-03".
+                                        if (ANALOGID == gInReport.ComCfg)
                                         { 
                                             MessageBox.Show(this.FrmMy, "Incorrect adapter installed:\nFound Analog adapter; adapter" + DeviceRec["Pinout"].ToString() + " required.", "Sensor Init Error:", MessageBoxButtons.OK, MessageBoxIcon.Warning);
                                         }

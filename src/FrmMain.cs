@@ -126,11 +126,11 @@ namespace GenericHid
 				gOutReport.ui8OverSampCmd = GetOversampleCmd();
 				gOutReport.ui8I2CAdr = this.gInReport.I2Cadr;
 
-				// ui8Param selects the mode: 1 timed, 4 timed when ComCfg is 99, 2 sync, 3 sleep.
+				// ui8Param selects the mode: 1 timed, 4 timed when ComCfg is SLEEP_CFG, 2 sync, 3 sleep.
 				// If no mode button is checked, the previous value is kept.
 				if (rbnTimed.Checked)
 				{
-					if(gInReport.ComCfg == 99)
+					if(gInReport.ComCfg == SLEEP_CFG)
 						gOutReport.ui8Param = 4;
 					else
 						gOutReport.ui8Param = 1;
@@ -279,14 +279,14 @@ namespace GenericHid
 				string asic = GetASIC();
 				vOutReport.tCmdCommand = tCOMMANDS.CMD_SET_ADR;
 				// These ASICs take the new address in ui8Param, and the others take it in
-				// ui8I2CAdr. For 31014 with cbxIF checked, ui8Param is set to 0x03.
+				// ui8I2CAdr. For 31014 with cbxIF checked, ui8Param is set to DLVX_IF_SWAP.
 				if (( "3018" == asic) || ("3224" == asic) || ("3240D" == asic))
 					vOutReport.ui8Param = (Byte)nudAddress.Value;
 				else
 					vOutReport.ui8I2CAdr = (Byte)nudAddress.Value;
 					
 				if (("31014" == asic) && (cbxIF.Checked))
-					vOutReport.ui8Param = 0x03;
+					vOutReport.ui8Param = DLVX_IF_SWAP;
 
 				if (MyHid.Capabilities.InputReportByteLength > 0)
 				{
