@@ -650,8 +650,8 @@ namespace GenericHid
                                     sum += tPTSamples[i].P;
                                 }
 
-                                pk = (int)(sum / i);
-                                f = (double)pk;
+                                pk = sum / i;
+                                f = pk;
 
                                 // gSpanP and gMinP hold the range in the selected display unit,
                                 // because rbnPUnitsChanged rescales them, so f comes out in that

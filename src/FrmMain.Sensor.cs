@@ -836,7 +836,7 @@ namespace GenericHid
     public DataSet LoadCSV(string sql_select, string filter)
         {
             DataSet ds = new DataSet();
-            string PathStr = Application.StartupPath.ToString();
+            string PathStr = Application.StartupPath;
             // If DevDefs2.csv or schema.ini is missing from the startup folder, an empty DataSet
             // is returned without any message.
             if ((File.Exists(PathStr + "\\DevDefs2.csv")))

@@ -565,7 +565,7 @@ namespace GenericHid
 			// The first run of digits in the saved-points text sets the count, so "500 points"
 			// gives 500. If the text starts with a non-digit, sResults[0] is empty, TryParse fails
 			// and gi32SaveNum becomes 0.
-			string[] sResults = Regex.Split(cbxSavedPoints.Text.ToString(), @"\D+");
+			string[] sResults = Regex.Split(cbxSavedPoints.Text, @"\D+");
 
 			if (btnSaveData.Text == sSaveData)
 				{
@@ -736,7 +736,7 @@ namespace GenericHid
 
 				// The first matching row is taken; this throws if none matches. DeviceRec holds
 				// the interface row until a device is picked.
-				PkgRec = dtPkg.Select("Interface = '" + cbxPkg.Text.ToString().Replace("'", "''") + "'")[0];
+				PkgRec = dtPkg.Select("Interface = '" + cbxPkg.Text.Replace("'", "''") + "'")[0];
 				DeviceRec = PkgRec;
 
 				int iPinout = Convert.ToInt32(PkgRec["PinoutID"].ToString());
@@ -830,7 +830,7 @@ namespace GenericHid
 						UIToDiscon();
 
 				iLastDevSelected = cbxDeviceType.SelectedIndex;
-				DeviceRec = dtDevices.Select("Name = '" + cbxDeviceType.Text.ToString().Replace("'", "''") + "'")[0];
+				DeviceRec = dtDevices.Select("Name = '" + cbxDeviceType.Text.Replace("'", "''") + "'")[0];
 				cbxPUnits.SelectedIndex = cbxPUnits.Items.IndexOf(DeviceRec["Units"]);
 
 				rbnDevCounts.Checked = true;
