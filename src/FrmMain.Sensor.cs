@@ -306,9 +306,6 @@ namespace GenericHid
         public ProgForm DLLRform;
 
 
-        static FrmMain transDefaultFormFrmMain;
-
-
         // application states
 
         private teAppState gAppState;
